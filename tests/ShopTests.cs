@@ -73,10 +73,8 @@ public class ShopTests
     [InlineData(false, true, true, 0)]
     public void HandingOverAnItemEarnsTheReactionOfItsColourAndEffect(bool rightName, bool rightColour, bool rightEffect, int reaction)
     {
-        Play.Start();
-        Play.Do("wait 3");
-        while (Play.Wanted.Interaction.Item.Effect == "")
-            Play.Do("key Q", "wait 3.1");
+        Play.StartWithoutCustomer();
+        Play.Do("send DialogueSystem RunThroughWorkWeek", "wait 2.1");
         int score = Play.Get<int>(Play.Dialogue, "score");
         ItemType wanted = Play.Wanted.Interaction.Item;
         int colour = Array.IndexOf(new[] { "Red", "Green", "Blue" }, wanted.Color);
@@ -168,14 +166,21 @@ public class ShopTests
     public void AnItemTakesItsStatsFromItsSpriteAndWearsDownWhenDamaged()
     {
         Play.Start();
-        Play.Do("wait 2");
+        for (int i = 0; i < 30; i++)
+            Play.Do("key E");
+        Play.Do("wait 0.02");
+        foreach (Item item in Play.Items)
+        {
+            string sprite = item.GetComponent<SpriteRenderer>().sprite.name, itemColour = sprite.Split('_')[1];
+            Assert.Equal(item.name + "_" + itemColour + "_Good", sprite);
+            Assert.Equal((3, Array.IndexOf(new[] { "Red", "Blue", "Green" }, itemColour) + 1), (item.health, item.colour));
+            Assert.Equal(item.name + "_" + itemColour + "_Damaged", item.damaged.name);
+        }
+        Assert.Equal(3, Play.Items.Select(i => i.colour).Distinct().Count());
+
         Item radio = Play.Items.First(i => i.name == "Radio");
         SpriteRenderer look = radio.GetComponent<SpriteRenderer>();
         string colour = look.sprite.name.Split('_')[1];
-
-        Assert.Equal("Radio_" + colour + "_Good", look.sprite.name);
-        Assert.Equal((3, Array.IndexOf(new[] { "Red", "Blue", "Green" }, colour) + 1), (radio.health, radio.colour));
-        Assert.Equal("Radio_" + colour + "_Damaged", radio.damaged.name);
         radio.DamageItem();
         Assert.Equal("Radio_" + colour + "_Damaged", look.sprite.name);
         Assert.Equal(1, Play.Count("event:/Items/RadioCondition2"));
