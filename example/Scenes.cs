@@ -50,10 +50,9 @@ public static class Scenes
         manager.notificationObject = Make("Notifications", canvas);
         manager.popupObject = Make("Popups", canvas);
         manager.notificationPrefab = Label("Notification", prefabs, "");
-        manager.notificationPrefab.AddComponent<Image>();
-        manager.notificationPrefab.AddComponent<Notification>();
-        Set(manager.notificationPrefab.GetComponent<Notification>(), "image", manager.notificationPrefab.GetComponent<Image>());
-        Set(manager.notificationPrefab.GetComponent<Notification>(), "text", manager.notificationPrefab.GetComponent<TMP_Text>());
+        Notification notification = manager.notificationPrefab.AddComponent<Notification>();
+        Set(notification, "image", manager.notificationPrefab.AddComponent<Image>());
+        Set(notification, "text", manager.notificationPrefab.GetComponent<TMP_Text>());
         manager.popupPrefab = Label("Popup", prefabs, "");
         Set(manager.popupPrefab.AddComponent<Popup>(), "text", manager.popupPrefab.GetComponent<TMP_Text>());
         GameObject buttons = Make("QuestionButtons", canvas);
@@ -177,6 +176,7 @@ public static class Scenes
         return gameObject;
     }
 
-    static void Set(object target, string field, object value) =>
+    // Sets a private [SerializeField] field, as a scene file does.
+    public static void Set(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 }

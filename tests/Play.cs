@@ -64,9 +64,6 @@ static class Play
     public static T Get<T>(object target, string field) =>
         (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
-    public static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-
     /// <summary>
     /// Drags what lies at (x, y) to (toX, toY) and holds it there for the given time.
     /// </summary>

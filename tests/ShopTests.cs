@@ -30,7 +30,7 @@ public class ShopTests
         string file = System.IO.Path.GetTempFileName();
         System.IO.File.WriteAllText(file, "header\n0,Radio,Red,Blessed,Mabel,,c,e,n1,n2,n3,n4,ri,rn,ro\n");
         Play.StartWithoutCustomer();
-        Play.Set(Play.Manager, "dataFileLocation", file);
+        Scenes.Set(Play.Manager, "dataFileLocation", file);
         Play.Do("send DialogueSystem Init", "key Q", "wait 2.1");
 
         Assert.Equal("[NO DATA]", Play.Popup);
