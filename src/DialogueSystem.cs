@@ -405,7 +405,7 @@ public class DialogueSystem : MonoBehaviour
         switch (index)
         {
             case 0:
-                return "None";
+                return "";
             case 1:
                 return "Blessed";
             case 2:
@@ -420,9 +420,9 @@ public class DialogueSystem : MonoBehaviour
     {
         switch (index)
         {
-            case 0:
-                return "Red";
             case 1:
+                return "Red";
+            case 3:
                 return "Green";
             case 2:
                 return "Blue";
@@ -435,21 +435,21 @@ public class DialogueSystem : MonoBehaviour
         switch (name)
         {
             case "Red":
-                return 0;
-            case "Green":
                 return 1;
+            case "Green":
+                return 3;
             case "Blue":
                 return 2;
             default:
-                return 0;
+                return 1;
         }
     }
     int EffectStringToIndex(string name)
     {
         switch (name)
         {
-            // The data file marks no effect with an empty string, which maps to 0 here, while
-            // index 0 turns back into "None". Unknown names fall back to 1.
+            // The data file marks no effect with an empty string, which maps to 0 here and back.
+            // Unknown names fall back to 1.
             case "":
                 return 0;
             case "Blessed":
@@ -471,7 +471,7 @@ public class DialogueSystem : MonoBehaviour
     {
 
         // The held item's effect index goes through EffectIndexToString, so an effect-less item
-        // reads "None"; for it to match, the data must use "None" as well.
+        // reads as the data's empty field.
         if (EffectIndexToString(Game.Manager.CurrentlyHeldItem.GetComponent<Item>().effect) == loserBank[activeLoserIndex].Interaction.Item.Effect)
         {
             if (ColorIndexToString(Game.Manager.CurrentlyHeldItem.GetComponent<Item>().colour) == loserBank[activeLoserIndex].Interaction.Item.Color)

@@ -245,8 +245,8 @@ namespace UnityEngine
         public float gravityScale = 1, drag, angularDrag = 0.05f;
         public Vector2 velocity;
 
-        // Mass 1: the velocity grows by the force.
-        public void AddForce(Vector2 force) => velocity += force;
+        // Mass 1, applied over one physics step: the velocity grows by the force x the step's time.
+        public void AddForce(Vector2 force) => velocity += force * Time.deltaTime;
     }
 
     /// <summary>

@@ -66,22 +66,28 @@ public class ShopTests
     }
 
     [Theory]
-    [InlineData(true, true, true, 3)]
-    [InlineData(true, false, true, 2)]
-    [InlineData(true, true, false, 1)]
-    [InlineData(true, false, false, 0)]
-    [InlineData(false, true, true, 0)]
-    public void HandingOverAnItemEarnsTheReactionOfItsColourAndEffect(bool rightName, bool rightColour, bool rightEffect, int reaction)
+    [InlineData(1, true, true, true, 3)]
+    [InlineData(2, true, false, true, 2)]
+    [InlineData(0, true, true, false, 1)]
+    [InlineData(1, true, false, false, 0)]
+    [InlineData(1, false, true, false, 0)]
+    [InlineData(3, true, true, true, 3)]
+    public void HandingOverAnItemEarnsTheReactionOfItsColourAndEffect(int id, bool rightName, bool rightColour, bool rightEffect, int reaction)
     {
         Play.StartWithoutCustomer();
+        Queue<Loser> monday = Play.Get<WorkWeek>(Play.Dialogue, "workWeek").Monday.Losers;
+        while (monday.Peek().Interaction.ID != id)
+            monday.Dequeue();
         Play.Do("send DialogueSystem RunThroughWorkWeek", "wait 2.1");
         int score = Play.Get<int>(Play.Dialogue, "score");
         ItemType wanted = Play.Wanted.Interaction.Item;
-        int colour = Array.IndexOf(new[] { "Red", "Green", "Blue" }, wanted.Color);
-        int effect = Array.IndexOf(new[] { "None", "Blessed", "Floral", "Cosmic" }, wanted.Effect);
-        Item item = Play.Items.First(i => (i.name == wanted.Name) == rightName);
-        item.colour = rightColour ? colour : (colour + 1) % 3;
-        item.effect = rightEffect ? effect : effect % 3 + 1;
+        // The player picks an item by its look: its colour sprite and its effect sprites.
+        string Effect(Item i) => i.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite?.name.Split('_')[1] ?? "";
+        Item item = Play.Items.First(i => (i.name == wanted.Name) == rightName && (Effect(i) == wanted.Effect) == rightEffect);
+        string[] colours = { "Red", "Blue", "Green" };
+        string colour = rightColour ? wanted.Color : colours[(Array.IndexOf(colours, wanted.Color) + 1) % 3];
+        item.GetComponent<SpriteRenderer>().sprite = new[] { item.red[0], item.blue[0], item.green[0] }.First(s => s.name.Contains("_" + colour + "_"));
+        item.gameObject.SendMessage("AssignStats");
         item.transform.position = new Vector3(8, -1);
         GameObject customer = Play.Customer;
         Play.Drag(8, -1, 0, 3, 3.45f);
@@ -211,17 +217,24 @@ public class ShopTests
         for (int i = 0; i < items.Length; i++)
             items[i].transform.position = new Vector3(-3, -1 - 0.5f * i);
         GameObject bomb = GameObject.Find("Bomb");
+        Vector3 centre = bomb.transform.position;
         Play.Do("wait 0.04", "send Bomb TriggerDetonate", "wait 0.98");
+        Vector3[] before = items.Select(i => i.transform.position).ToArray();
 
         Assert.All(Play.Items, i => Assert.Equal(3, i.health));
         Play.Do("wait 0.04");
         Assert.All(Play.Items, i => Assert.Equal(items.Contains(i) ? 2 : 3, i.health));
-        Assert.All(items, i => Assert.True(i.transform.position.x > -2.5f));
         Assert.Equal("Explosion", bomb.GetComponent<Animator>().triggers.Last());
         Play.Do("wait 0.54");
         Assert.NotNull(bomb);
         Play.Do("wait 0.06");
         Assert.True(bomb == null);
+        float Distance(Vector3 a, Vector3 b) => MathF.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
+        Assert.All(items.Zip(before), pair =>
+        {
+            Assert.True(Distance(pair.First.transform.position, centre) > Distance(pair.Second, centre));
+            Assert.InRange(Distance(pair.First.transform.position, pair.Second), 0.05f, 1f);
+        });
     }
 
     [Fact]
