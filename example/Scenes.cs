@@ -69,7 +69,9 @@ public static class Scenes
         manager.cursor_Give = Blank("Cursor_Give");
         Make("CursorSprite", manager.cursor).AddComponent<SpriteRenderer>().sprite = manager.cursor_Default;
 
-        Make("DialogueSystem").AddComponent<DialogueSystem>().startSpawningOnLoad = true;
+        DialogueSystem dialogue = Make("DialogueSystem").AddComponent<DialogueSystem>();
+        dialogue.startSpawningOnLoad = true;
+        dialogue.pointsForCorrectModifier = 10;
         Make("Drag").AddComponent<DragObject>();
         Make("Controller").AddComponent<ControllerManager>();
         GameObject progress = Make("Progress", canvas);

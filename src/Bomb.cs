@@ -61,7 +61,7 @@ public class Bomb : MonoBehaviour
             if (items.Count > 1)
             {
                 // For each item in range: it is damaged, then pushed straight away from the bomb
-                // with a force of strength.
+                // with a force of strength. The bomb detonates once, after the loop.
                 foreach (GameObject item in items)
                 {
 
@@ -72,8 +72,8 @@ public class Bomb : MonoBehaviour
                     {
                         item.GetComponent<Rigidbody2D>().AddForce(objectPosition * strength);
                     }
-                    Detonate();
                 }
+                Detonate();
             }
             else if (items.Count == 1)
             {

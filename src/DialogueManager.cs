@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public sealed class DialogueManager {
   public List<Loser> GenerateLosersFromFile(string location) {
     List<Loser> generatedLosers = new List<Loser>();
-    StreamReader sr = new StreamReader(location);
+    using StreamReader sr = new StreamReader(location);
     bool eof = false;
     // Skips the header row.
     sr.ReadLine();

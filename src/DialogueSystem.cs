@@ -465,7 +465,8 @@ public class DialogueSystem : MonoBehaviour
    
     /// <summary>
     /// Returns true unless both colour and effect are wrong. The popup tells each case apart: both
-    /// right is Perfect, effect only is Positive, colour only is Neutral, neither is Negative.
+    /// right is Perfect, effect only is Positive, colour only is Neutral, neither is Negative. Each
+    /// right modifier earns pointsForCorrectModifier.
     /// </summary>
     private bool CheckIfItemModifiersAreGoodEnough()
     {
@@ -479,6 +480,7 @@ public class DialogueSystem : MonoBehaviour
                 SetLoserEmotion(Emotion.Good);
                 Game.UI.ClearAllPopups();
                 Game.UI.DrawPopup(loserBank[activeLoserIndex].Interaction.Reaction.Perfect, 5);
+                UpdateScore(pointsForCorrectModifier * 2);
                 return true;
             }
             else
@@ -486,6 +488,7 @@ public class DialogueSystem : MonoBehaviour
                 SetLoserEmotion(Emotion.Good);
                 Game.UI.ClearAllPopups();
                 Game.UI.DrawPopup(loserBank[activeLoserIndex].Interaction.Reaction.Positive, 5);
+                UpdateScore(pointsForCorrectModifier);
                 return true;
             }
         }
@@ -494,6 +497,7 @@ public class DialogueSystem : MonoBehaviour
             SetLoserEmotion(Emotion.Good);
             Game.UI.ClearAllPopups();
             Game.UI.DrawPopup(loserBank[activeLoserIndex].Interaction.Reaction.Neutral, 5);
+            UpdateScore(pointsForCorrectModifier);
             return true;
         }
         else

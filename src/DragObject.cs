@@ -25,8 +25,8 @@ public class DragObject : MonoBehaviour
 
             if (hits.Length != 0)
             {
-                // With overlapping hits, the loop ends on the last hit, so the last entry in the
-                // array is the one grabbed.
+                // With overlapping hits, the one with the highest sorting order is grabbed; of
+                // equal orders, the later entry in the array.
                 if (hits.Length > 1)
                 {
                     int spriteDepth;
@@ -38,6 +38,7 @@ public class DragObject : MonoBehaviour
                     {
                         int firstLayerSpriteDepth = lastSpriteDepth;
                         spriteDepth = GetSpriteDepth(hits[i].transform);
+                        if (spriteDepth < firstLayerSpriteDepth) continue;
 
                         firstLayer = i;
 
@@ -48,6 +49,8 @@ public class DragObject : MonoBehaviour
                     // Keeping the offset means the item doesn't jump so that its centre sits under
                     // the cursor.
                     mouseObjectOffset = Game.Manager.CurrentlyHeldItem.transform.position - mainCamera.ScreenToWorldPoint(Input.mousePosition);
+
+                    FMODUnity.RuntimeManager.PlayOneShot("event:/Items/ItemGrab", transform.position);
                 }
                 else
                 {

@@ -39,9 +39,10 @@ public class Item : MonoBehaviour
         variations[1] = blue[0];
         variations[2] = green[0];
 
+        // A colour already given through SetItemStats keeps its sprite; otherwise it is random.
         if (variations.Length > 1)
         {
-            sR.sprite = variations[randomVariation];
+            sR.sprite = variations[colour > 0 ? colour - 1 : randomVariation];
         }
 
         // AssignStats reads the sprite just picked, and AssignSprites needs the colour it sets, so

@@ -16,7 +16,8 @@ public class ShopTests
         Assert.Contains("Score: 0", Play.Texts);
         Assert.Contains("Press E to debug spawn an item!", Play.Texts);
         Assert.Contains("Press Q to debug start a shift!", Play.Texts);
-        Assert.Equal(new[] { "Radio", "Lamp", "Radio", "Lamp" }, Play.Items.Take(4).Select(i => i.name));
+        Assert.Equal(new[] { "Radio_Blue_Good", "Lamp_Red_Good", "Radio_Green_Good", "Lamp_Blue_Good" },
+            Play.Items.Take(4).Select(i => i.GetComponent<SpriteRenderer>().sprite.name));
         Assert.Equal(5, Play.Items.Length);
         Assert.Equal(Play.Wanted.Interaction.Introduction, Play.Popup);
         Assert.Equal(0, Play.Customer.transform.position.x);
@@ -97,7 +98,7 @@ public class ShopTests
         bool usedUp = rightName && reaction > 0;
         Assert.Equal(usedUp, item == null);
         Assert.Equal(usedUp ? 1 : 0, Play.Count("event:/NPC/ItemGive"));
-        Assert.Equal(rightName ? score : score - 10, Play.Get<int>(Play.Dialogue, "score"));
+        Assert.Equal(score + (rightName ? 10 * ((rightColour ? 1 : 0) + (rightEffect ? 1 : 0)) : -10), Play.Get<int>(Play.Dialogue, "score"));
         Assert.Equal(rightName ? 0 : 1, Play.Texts.Count(t => t == "-10"));
         Assert.Equal(rightName ? 0 : 1, Play.Count("event:/NPC/VocalStage3"));
 
@@ -151,6 +152,14 @@ public class ShopTests
         Play.Do("up", "wait 0.1");
         Assert.False(joint.enabled);
         Assert.True(item.transform.position.y < 1);
+
+        // Of overlapping items, the one drawn on top is grabbed.
+        Item top = Play.Items[1];
+        top.GetComponent<SpriteRenderer>().sortingOrder = 1;
+        foreach (Item overlapping in Play.Items.Take(3))
+            overlapping.transform.position = new Vector3(8, -1);
+        Play.Drag(8, -1, 6, 1, 0.1f);
+        Assert.Same(top.gameObject, Play.Manager.CurrentlyHeldItem);
     }
 
     [Fact]
