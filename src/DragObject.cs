@@ -36,9 +36,8 @@ public class DragObject : MonoBehaviour
 
                     for (int i = 1; i < hits.Length; i++)
                     {
-                        int firstLayerSpriteDepth = lastSpriteDepth;
                         spriteDepth = GetSpriteDepth(hits[i].transform);
-                        if (spriteDepth < firstLayerSpriteDepth) continue;
+                        if (spriteDepth < lastSpriteDepth) continue;
 
                         firstLayer = i;
 
@@ -94,7 +93,7 @@ public class DragObject : MonoBehaviour
                     break;
                 case "StickyNote":
                     // Sticky notes follow the cursor exactly and skip the physics.
-                    Game.Manager.CurrentlyHeldItem.transform.position = (Vector3)((Vector2)mainCamera.ScreenToWorldPoint(Input.mousePosition) + mouseObjectOffset);
+                    Game.Manager.CurrentlyHeldItem.transform.position = (Vector2)mainCamera.ScreenToWorldPoint(Input.mousePosition) + mouseObjectOffset;
                     break;
                 default:
                     break;

@@ -15,7 +15,7 @@ public static class Game {
   public static UI UI {
     get {
       if (_UIHook == null)
-        return _UIHook = new UI(); ;
+        return _UIHook = new UI();
       return _UIHook;
     }
   }
@@ -23,7 +23,7 @@ public static class Game {
   public static DialogueManager Dialogue {
     get {
       if (_dialogueHook == null)
-        return _dialogueHook = new DialogueManager(); ;
+        return _dialogueHook = new DialogueManager();
       return _dialogueHook;
     }
   }

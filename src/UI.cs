@@ -52,9 +52,9 @@ public sealed class UI
     public void ForceGlobalFontRescale()
     {
         // Walks every loaded auto-size group and resizes it, the slowest of these calls.
-        foreach (TextMeshGroupAutoSize cbr in Object.FindObjectsOfType<TextMeshGroupAutoSize>())
+        foreach (TextMeshGroupAutoSize group in Object.FindObjectsOfType<TextMeshGroupAutoSize>())
         {
-            cbr.ApplyAutoResize();
+            group.ApplyAutoResize();
         }
     }
 }
