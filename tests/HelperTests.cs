@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Job 19: the helpers that callers use.
+// The helpers that callers use.
 public class HelperTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 11: the shop scene, played through the example's commands.
+// The shop scene, played through the example's commands.
 public class ShopTests
 {
     [Fact]

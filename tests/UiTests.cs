@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 12 to 18: the customer's look, the menu, the UI and the editor and test tools.
+// The customer's look, the menu, the UI and the editor and test tools.
 public class UiTests
 {
     [Fact]
